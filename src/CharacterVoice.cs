@@ -166,6 +166,6 @@ public class CharacterVoice : MonoBehaviour
 
 	void RunBreath (int noParam)
 	{
-		PropertyHolder.voiceEmitter.PlayOneShot (jumpBreath);
+		PropertyHolder.voiceEmitter.PlayOneShot (runBreath);
 	}
 }

@@ -21,13 +21,14 @@ public class SitAI : AIPart {
   }
 
   void CheckAndSit() {
-    float sitAngularDistance = GetSitPointToUnityChanAngularDistance();
+    float sitAngularDistance = Mathf.Abs(GetSitPointToUnityChanAngularDistance());
     // Fires only on the frame the angle drops below the threshold, not every frame while it stays
     // below.
     if (prevFrameDistance >= thresholdAngularDistance && sitAngularDistance < thresholdAngularDistance &&
         PropertyHolder.characterBehaviour)
     {
       PropertyHolder.animator.SetTrigger("Sit");
+      PropertyHolder.playerBehaviour.Sit();
     }
     prevFrameDistance = sitAngularDistance;
   }

@@ -2,10 +2,7 @@ using UnityEngine;
 
 public class TrustedAI : AIPart {
   void Update() {
-    // The second assignment always replaces the first, so only the standup part decides the next
-    // state here.
-    nextAI = PropertyHolder.sitWhenPlayerSit.GetoutNextAI();
-    nextAI = PropertyHolder.standupWhenPlayerStandup.GetoutNextAI();
+    nextAI = PropertyHolder.sitWhenPlayerSit.GetoutNextAI() ?? PropertyHolder.standupWhenPlayerStandup.GetoutNextAI();
   }
 
   /// <summary>
