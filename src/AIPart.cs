@@ -17,7 +17,9 @@ public abstract class AIPart : MonoBehaviour {
     return next;
   }
 
+  // A part attaches with no request left from its last run.
   void OnEnable() {
+    nextAI = null;
     OnAttach();
   }
 
