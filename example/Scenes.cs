@@ -98,6 +98,7 @@ public static class Scenes {
     GameObject neck = Make("Neck", 0, 1.4f, 0, root.transform);
     GameObject head = Make("Head", 0, 1.5f, 0, neck.transform);
     head.AddComponent<Collider>();
+    head.transform.rotation = Quaternion.AngleAxis(-90, Vector3.up); // the rig's head bone, as LookAtPlayer's eye offset expects
     GameObject rightEye = Make("RightEye", -0.03f, 1.55f, 0.08f, head.transform);
     GameObject leftEye = Make("LeftEye", 0.03f, 1.55f, 0.08f, head.transform);
     GameObject cheek = Make("Cheek", 0, 1.5f, 0.09f, head.transform);
