@@ -17,7 +17,7 @@ namespace UnityEngine {
   }
 
   public enum KeyCode { F12 }
-  public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+  public enum TouchPhase { Began, Stationary }
 
   public struct Touch {
     public TouchPhase phase;
