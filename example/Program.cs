@@ -40,8 +40,9 @@ public static class Program {
         case "tag": Layer(w).tag = Rest(w, 3); break;
         case "clip": Layer(w).clip = w[3] == "none" ? null : Rest(w, 3); break;
         case "transition":
-          Layer(w).transition = w[3] == "none" ? null : Rest(w, 4);
-          if (w[3] != "none") Layer(w).transitionTime = Number(w[3]);
+          Animator.Layer layer = Layer(w);
+          layer.transition = w[3] == "none" ? null : Rest(w, 4);
+          if (w[3] != "none") layer.transitionTime = Number(w[3]);
           break;
         case "event": GameObject.Find(w[1]).SendMessage(w[2]); break;
         case "camera": GoogleAnalyticsManagerV4.CameraModeTrackEvent((UPFTCameraMode)int.Parse(w[1])); break;

@@ -91,7 +91,7 @@ namespace UnityEngine {
       foreach (GameObject o in EngineLoop.objects.ToArray())
         for (Transform t = o.transform; t != null; t = t.parent)
           if (t == transform) {
-            foreach (Component c in o.components.ToArray()) EngineLoop.Send(c, methodName);
+            o.SendMessage(methodName);
             break;
           }
     }
