@@ -22,6 +22,7 @@ public class CharacterVoice : MonoBehaviour
 	Animator animator;
 
 	string prevClipName = string.Empty;
+	string prevFaceClipName = string.Empty;
 
 	int sitSmileId = Animator.StringToHash("Face Async Layer.SitSmile");
 	int surpriseId = Animator.StringToHash("Face Async Layer.Surprise");
@@ -54,7 +55,7 @@ public class CharacterVoice : MonoBehaviour
 		if (clipInfos.Length > 0) {
 			currentClipName = clipInfos [0].clip.name;
 
-			if (prevClipName != currentClipName) {
+			if (prevFaceClipName != currentClipName) {
 				switch (currentClipName) {
 				case "angry1@unitychan":
 					RandomPlayVoice (angryVoices);
@@ -66,14 +67,14 @@ public class CharacterVoice : MonoBehaviour
 					PropertyHolder.voiceEmitter.PlayOneShot (smileVoice);
 					break;
 				default:
-					// Unlisted clips return false without updating prevClipName, so the next check
+					// Unlisted clips return false without updating prevFaceClipName, so the next check
 					// gets its turn.
 					return false;
 				}
 			}
 		}
 
-		prevClipName = currentClipName;
+		prevFaceClipName = currentClipName;
 		return true;
 	}
 

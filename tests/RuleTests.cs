@@ -63,7 +63,7 @@ public class RuleTests {
   }
 
   [Fact]
-  public void VoicesDontRepeatAndAnUnlistedBodyClipLetsTheFaceSpeak() {
+  public void VoicesDontRepeatAndAnUnlistedBodyClipLetsTheFaceSpeakOncePerClip() {
     Program.Load("Main");
     Do("wait 0.034");
     List<AudioClip> played = PropertyHolder.voiceEmitter.played;
@@ -72,6 +72,8 @@ public class RuleTests {
     for (int i = 1; i < played.Count; i++) Assert.NotSame(played[i - 1], played[i]);
     Do("clip Character 0 WALK00", "clip Character 3 smile1@unitychan", "wait 0.1");
     Assert.Equal("smile", played.Last().name);
+    Do("clip Character 0 WAIT04", "wait 0.1", "clip Character 0 WALK00", "wait 0.1");
+    Assert.Equal("kick", played.Last().name);
   }
 
   [Fact]
