@@ -15,7 +15,6 @@ public class SitVoiceCycler : MonoBehaviour {
       bufferTime -= Time.deltaTime;
 
       if (bufferTime < 0.0f) {
-        PropertyHolder.animator.SetTrigger(sitVoiceId);
         // Adds to the leftover negative time instead of resetting, so the period does not drift.
         bufferTime += Random.Range(minCycle, maxCycle);
         if (initialized) {

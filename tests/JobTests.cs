@@ -85,11 +85,12 @@ public class JobTests {
     Assert.InRange(Her.transform.rotation.eulerAngles.y, 179f, 181f);
     Assert.True(Her.GetBool("Sit"));
     Assert.True(Player.isSit);
-    Assert.True(Her.GetBool("SitVoice"));
 
     Do("wait 2", "transition Character 0 0.5 Idle to Sit", "wait 0.2", "transition Character 0 none", "wait 0.2");
     Assert.Equal(PropertyHolder.sitPlace.position, Her.transform.position);
     Assert.Equal(Player.sitPlaceTransform.position, Player.transform.position);
+    Do("wait 13");
+    Assert.True(Her.GetBool("SitVoice"));
   }
 
   [Fact]
