@@ -135,7 +135,7 @@ public class LookAtPlayer : MonoBehaviour {
 		euler.y = Mathf.Clamp(euler.y, -maxAngleY, maxAngleY);
 		
 		// The offset is in proportion to the angle, so 45 degrees gives the full 0.09.
-		Vector2 textureOffset = new Vector2(euler.y / maxAngleX * maxTextureOffsetX, euler.x / maxAngleY * maxTextureOffsetY);
+		Vector2 textureOffset = new Vector2(euler.y / maxAngleY * maxTextureOffsetX, euler.x / maxAngleX * maxTextureOffsetY);
 		eye.GetComponent<Renderer>().material.mainTextureOffset = textureOffset;
 	}
 

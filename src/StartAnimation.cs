@@ -46,4 +46,8 @@ public class StartAnimation : MonoBehaviour {
     RenderTexture.active = backup;
     GUI.matrix = backupMatrix;
   }
+
+  void OnDestroy() {
+    Destroy(texture);
+  }
 }
