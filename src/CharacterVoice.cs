@@ -74,7 +74,8 @@ public class CharacterVoice : MonoBehaviour
 			}
 		}
 
-		prevFaceClipName = currentClipName;
+		// prevClipName is still set here, so a body clip that comes back is voiced again.
+		prevClipName = prevFaceClipName = currentClipName;
 		return true;
 	}
 
