@@ -29,10 +29,10 @@ public class PlayerBehaviour : MonoBehaviour
 	}
 
 	public bool isInTransition = false;
-	float _sitTransactionProgress = 0;
-	float sitTransactionProgress {
+	float _sitTransitionProgress = 0;
+	float sitTransitionProgress {
 		get {
-			return _sitTransactionProgress;
+			return _sitTransitionProgress;
 		}
 
 		set {
@@ -48,22 +48,22 @@ public class PlayerBehaviour : MonoBehaviour
 			// frame, and only when fully seated.
 			isInTransition = value != 1 && value != 0;
 
-			_sitTransactionProgress = value;
+			_sitTransitionProgress = value;
 		}
 	}
 
-	float _headOnLapTransactionProgress = 0;
-	float headOnLapTransactionProgress {
+	float _headOnLapTransitionProgress = 0;
+	float headOnLapTransitionProgress {
 		get {
-			return _headOnLapTransactionProgress;
+			return _headOnLapTransitionProgress;
 		}
 		set {
 			isInTransition = value != 1 && value != 0;
-			_headOnLapTransactionProgress = value;
+			_headOnLapTransitionProgress = value;
 		}
 	}
-	float sitTransactionDuration = 2f;
-	float headOnLapTransactionDuration = 2f;
+	float sitTransitionDuration = 2f;
+	float headOnLapTransitionDuration = 2f;
 
 	Vector3 playerBackupPosition = Vector3.zero;
 	Quaternion? playerBackupRotation = null;
@@ -82,8 +82,8 @@ public class PlayerBehaviour : MonoBehaviour
 		IsHeadOnLapCheck ();
 		IsSitCheck ();
 
-		SitTransactionUpdate ();
-		HeadOnLapTransactionUpdate ();
+		SitTransitionUpdate ();
+		HeadOnLapTransitionUpdate ();
 
 		// Load level (scene) 0.
 		if (Input.GetKeyDown (KeyCode.F12)) {
@@ -120,17 +120,17 @@ public class PlayerBehaviour : MonoBehaviour
 		}
 	}
 
-	void SitTransactionUpdate ()
+	void SitTransitionUpdate ()
 	{
 		if (isSit) {
 			// Each frame adds deltaTime / 2 s; at 60 fps that is about 0.0083, so a full
 			// transition takes 2 s.
-			sitTransactionProgress = Mathf.Clamp01 (sitTransactionProgress + Time.deltaTime / sitTransactionDuration);
+			sitTransitionProgress = Mathf.Clamp01 (sitTransitionProgress + Time.deltaTime / sitTransitionDuration);
 		} else {
-			sitTransactionProgress = Mathf.Clamp01 (sitTransactionProgress - Time.deltaTime / sitTransactionDuration);
+			sitTransitionProgress = Mathf.Clamp01 (sitTransitionProgress - Time.deltaTime / sitTransitionDuration);
 		}
 
-		float easeProgress = EaseCalculator.SinusoidalInOutInterpolateFromLinearInterpolate (sitTransactionProgress);
+		float easeProgress = EaseCalculator.SinusoidalInOutInterpolateFromLinearInterpolate (sitTransitionProgress);
 
 		// Vector3.zero marks "no backup". Position is driven only after Sit stored one, and the
 		// marker is cleared once eased back to 0.
@@ -143,17 +143,17 @@ public class PlayerBehaviour : MonoBehaviour
 		}
 	}
 
-	void HeadOnLapTransactionUpdate ()
+	void HeadOnLapTransitionUpdate ()
 	{
 		// Lap blending runs only while fully seated, moving between the sit place and the lap.
-		if (sitTransactionProgress == 1) {
+		if (sitTransitionProgress == 1) {
 			if (_isHeadOnLap) {
-				headOnLapTransactionProgress = Mathf.Clamp01 (headOnLapTransactionProgress + Time.deltaTime / headOnLapTransactionDuration);
+				headOnLapTransitionProgress = Mathf.Clamp01 (headOnLapTransitionProgress + Time.deltaTime / headOnLapTransitionDuration);
 			} else {
-				headOnLapTransactionProgress = Mathf.Clamp01 (headOnLapTransactionProgress - Time.deltaTime / headOnLapTransactionDuration);
+				headOnLapTransitionProgress = Mathf.Clamp01 (headOnLapTransitionProgress - Time.deltaTime / headOnLapTransitionDuration);
 			}
 
-			float easeProgress = EaseCalculator.SinusoidalInOutInterpolateFromLinearInterpolate (headOnLapTransactionProgress);
+			float easeProgress = EaseCalculator.SinusoidalInOutInterpolateFromLinearInterpolate (headOnLapTransitionProgress);
 
 			transform.position = EaseCalculator.GetLinearInterpolatedVector3 (sitPlaceTransform.position, headOnLapTransform.position, easeProgress);
 
@@ -205,7 +205,7 @@ public class PlayerBehaviour : MonoBehaviour
 
 	void Standup ()
 	{
-		// Only clears the flag; SitTransactionUpdate eases the player back over the following
+		// Only clears the flag; SitTransitionUpdate eases the player back over the following
 		// frames.
 		isSit = false;
 	}
