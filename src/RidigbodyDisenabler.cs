@@ -5,7 +5,7 @@ public class RidigbodyDisenabler : MonoBehaviour {
   /// Puts all rigidbodies present at Start to sleep; ones created later are not affected.
   /// </summary>
   void Start() {
-    Rigidbody[] rigidbodies = FindObjectsOfType<Rigidbody>() as Rigidbody[];
+    Rigidbody[] rigidbodies = FindObjectsOfType<Rigidbody>();
     foreach (Rigidbody rigidbody in rigidbodies) {
       rigidbody.Sleep();
     }
