@@ -6,7 +6,7 @@ using UnityEngine.AI;
 using Xunit;
 using static Play;
 
-// One test a job of ../shared/jobs.md, through the example's scenes.
+// One test for each thing the program does, through the example's scenes.
 public class JobTests {
   [Fact]
   public void CountdownShowsEachNumberFromLastToFirstThenStartsTheSplash() {
